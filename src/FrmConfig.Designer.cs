@@ -95,7 +95,6 @@ namespace VARAC_Bot
             // 
             textBoxVaracPath.Location = new System.Drawing.Point(6, 21);
             textBoxVaracPath.Name = "textBoxVaracPath";
-            textBoxVaracPath.PlaceholderText = "Click on the folder button to choose VarAC Installation";
             textBoxVaracPath.Size = new System.Drawing.Size(471, 23);
             textBoxVaracPath.TabIndex = 1;
             toolTip1.SetToolTip(textBoxVaracPath, "Click on the folder button to choose VarAC Installation");
@@ -105,7 +104,6 @@ namespace VARAC_Bot
             // 
             textBoxBotToken.Location = new System.Drawing.Point(6, 22);
             textBoxBotToken.Name = "textBoxBotToken";
-            textBoxBotToken.PlaceholderText = "Paste here the token of Bot and click on Validate button    ---->";
             textBoxBotToken.Size = new System.Drawing.Size(471, 23);
             textBoxBotToken.TabIndex = 2;
             toolTip1.SetToolTip(textBoxBotToken, "Paste here the token of Bot and click on Validate button");
