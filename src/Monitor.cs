@@ -143,10 +143,9 @@ namespace VARAC_Bot
                 // filtered out and an earlier one was sent, the filtered one is never rechecked,
                 // because the next query starts after the last sent time.
                 lastTime = vmail.Creation_Time.GetValueOrDefault();
-                // Saved in UTC while the query compares against the raw stored value, so the saved
-                // form must match how the source times are stored or rows can be skipped or sent
-                // again.
-                lastEvent.LastTime = lastTime.ToUniversalTime(); // Track changes on the bot database
+                // Saved as stored in the main program's database, the form the query compares
+                // against.
+                lastEvent.LastTime = lastTime; // Track changes on the bot database
 
             }
             // One save after the loop: if sending throws partway, nothing is saved and every
@@ -269,7 +268,7 @@ namespace VARAC_Bot
                 // Only frames that were sent move the watermark; frames skipped by the filter
                 // earlier in the list can still be passed over.
                 lastTime = cqframe.Cqframe_Time.GetValueOrDefault();
-                lastEvent.LastTime = lastTime.ToUniversalTime();
+                lastEvent.LastTime = lastTime;
                 Utils.Log("Monitor.ValidateCQ", "Changes detected: " + cqframe.From_Callsign);
             }
 
@@ -376,7 +375,7 @@ namespace VARAC_Bot
                 Telegram.SendMessage($"{emojiAntena} Received new beacon from {cqframe.From_Callsign} with SNR {cqframe.Snr}dB {locator}{flags}");
 
                 lastTime = cqframe.Cqframe_Time.GetValueOrDefault();
-                lastEvent.LastTime = lastTime.ToUniversalTime(); // Track changes on the bot database
+                lastEvent.LastTime = lastTime; // Track changes on the bot database
                 Utils.Log("Monitor.ValidateBeacon", "Changes detected: " + cqframe.From_Callsign);
 
             }
@@ -436,7 +435,7 @@ namespace VARAC_Bot
                     $"\n\n{decodedMessage}");
 
                 lastTime = broadcast.BroadcastTime.GetValueOrDefault();
-                lastEvent.LastTime = lastTime.ToUniversalTime(); // Track changes on the bot database
+                lastEvent.LastTime = lastTime; // Track changes on the bot database
                 Utils.Log("Monitor.ValidateBroadcast", "Changes detected: " + broadcast.From_Callsign);
             }
 
@@ -472,7 +471,7 @@ namespace VARAC_Bot
                 Telegram.SendMessage(emoji + $" You have a Vmail waiting to be relayed at {relay.FromCallsign} ");
 
                 lastTime = relay.RelayNotificationTime.GetValueOrDefault();
-                lastEvent.LastTime = lastTime.ToUniversalTime(); // Track changes on the bot database
+                lastEvent.LastTime = lastTime; // Track changes on the bot database
                 Utils.Log("Monitor.Relay", "Changes detected: " + relay.FromCallsign);
             }
 
