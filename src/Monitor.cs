@@ -9,6 +9,7 @@ namespace VARAC_Bot
     /// </summary>
     internal class Monitor
     {
+        private static readonly object ChangeLock = new();
 
         /// <summary>
         /// The returned watcher must stay referenced and undisposed; once disposed, no more change
@@ -45,28 +46,32 @@ namespace VARAC_Bot
 
         /// <summary>
         /// Runs on a watcher thread and can fire several times for one write; repeated firing is
-        /// absorbed by the per-event last-time watermark, not by this handler.
+        /// absorbed by the per-event last-time watermark. Mono raises each firing on a thread of
+        /// its own, so the lock makes them take turns and each reads the watermark saved before.
         /// </summary>
         private static void OnChanged(object sender, FileSystemEventArgs e)
         {
             Utils.Log("Monitor.OnChanged", $"Fired by {e.ChangeType}");
 
-            //Read the config file
-            Tags.ReadConfig();
+            lock (ChangeLock)
+            {
+                //Read the config file
+                Tags.ReadConfig();
 
-            // A switch is on only when its value is exactly "true"; "True" or "1" count as off. A
-            // missing key throws here and stops every check below.
-            bool vmailNotifications = Utils.Config["VmailNotifications"].Equals("true");
-            bool cqNotifications = Utils.Config["CQNotifications"].Equals("true");
-            bool beaconNotifications = Utils.Config["BeaconNotifications"].Equals("true");
-            bool broadcastNotifications = Utils.Config["BroadcastNotifications"].Equals("true");
-            bool relayNotifications = Utils.Config["RelayNotifications"].Equals("true");
+                // A switch is on only when its value is exactly "true"; "True" or "1" count as off. A
+                // missing key throws here and stops every check below.
+                bool vmailNotifications = Utils.Config["VmailNotifications"].Equals("true");
+                bool cqNotifications = Utils.Config["CQNotifications"].Equals("true");
+                bool beaconNotifications = Utils.Config["BeaconNotifications"].Equals("true");
+                bool broadcastNotifications = Utils.Config["BroadcastNotifications"].Equals("true");
+                bool relayNotifications = Utils.Config["RelayNotifications"].Equals("true");
 
-            if (vmailNotifications) { ValidateVMail(); }
-            if (cqNotifications) { ValidateCQ(); }
-            if (beaconNotifications) { ValidateBeacon(); }
-            if (broadcastNotifications) { ValidateBroadcast(); }
-            if (relayNotifications) { ValidateRelay(); }
+                if (vmailNotifications) { ValidateVMail(); }
+                if (cqNotifications) { ValidateCQ(); }
+                if (beaconNotifications) { ValidateBeacon(); }
+                if (broadcastNotifications) { ValidateBroadcast(); }
+                if (relayNotifications) { ValidateRelay(); }
+            }
 
         }
 
