@@ -24,10 +24,10 @@ namespace VARAC_Bot
 
         private async void FrmTelegram_Load(object sender, EventArgs e)
         {
-            var client = new global::Telegram.BotAPI.TelegramBotClient(BotToken);
-
+            global::Telegram.BotAPI.TelegramBotClient client;
             try
             {
+                client = new global::Telegram.BotAPI.TelegramBotClient(BotToken);
                 BotName = (await Task.Run(() => client.GetMe())).Username ?? "";
             }
             catch (Exception ex)
