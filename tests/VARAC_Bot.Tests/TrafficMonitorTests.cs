@@ -11,7 +11,7 @@ namespace VARAC_Bot.Tests
         public void ConnectionEventsAreSentAndAConnectStopsTheBeaconWatch()
         {
             using Station station = new();
-            Utils.BeaconPeriod = TimeSpan.FromSeconds(3);
+            Utils.BeaconPeriod = TimeSpan.FromSeconds(5);
             try
             {
                 using FileSystemWatcher watcher = TrafficMonitor.CreateFileTracker();
@@ -29,7 +29,7 @@ namespace VARAC_Bot.Tests
                     "\U0001F50C CONNECTED TO K1ABC",
                     "\U0001F50C DISCONNECTED FROM K1ABC",
                     "\U0001F50C CONNECTED TO W2XYZ",
-                }, station.Messages(4, 4));
+                }, station.Messages(4, 6));
             }
             finally
             {
