@@ -107,8 +107,8 @@ namespace VARAC_Bot
                 string emojiNewConnect = char.ConvertFromUtf32(0x1F4C4);
                 // Alternates on each disconnect event, because the watcher may fire twice for one
                 // disconnect. Even counts send the disconnect line; odd counts send the line
-                // before it. If that line has no " - ", index 1 throws.
-                Telegram.SendMessage(counter++ % 2 == 0 ? emojiDisconnect + " " + firstLineSplit[1] : emojiNewConnect +" " + secondLineSplit[1]);
+                // before it, or the disconnect line when that one is not a normal line.
+                Telegram.SendMessage(counter++ % 2 == 0 || secondLineSplit.Length != 2 ? emojiDisconnect + " " + firstLineSplit[1] : emojiNewConnect +" " + secondLineSplit[1]);
                 Utils.BeaconMonitor(); // Feed back loop again my own beaocons when disconnected
             }
 

@@ -38,6 +38,26 @@ namespace VARAC_Bot.Tests
         }
 
         [Fact]
+        public void DisconnectIsSentWhenNoEventStandsBeforeIt()
+        {
+            using Station station = new();
+            using FileSystemWatcher watcher = TrafficMonitor.CreateFileTracker();
+            // The log's only line, then a line after one of no event: one of the two falls on an
+            // odd count, which would send the event before it.
+            station.AppendTraffic("2026-01-01 10:05:00 - DISCONNECTED FROM K1ABC");
+            station.Messages(1, 0);
+            station.AppendTraffic("Session closed");
+            station.Messages(1);
+            station.AppendTraffic("2026-01-01 10:06:00 - DISCONNECTED FROM W2XYZ");
+
+            Assert.Equal(new[]
+            {
+                "\U0001F50C DISCONNECTED FROM K1ABC",
+                "\U0001F50C DISCONNECTED FROM W2XYZ",
+            }, station.Messages(2));
+        }
+
+        [Fact]
         public void OwnCqIsNotSentButFeedsTheBeaconWatchWhichWarnsAfterItsPeriod()
         {
             using Station station = new();
