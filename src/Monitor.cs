@@ -415,9 +415,10 @@ namespace VARAC_Bot
 
             foreach (VaracBroadcast broadcast in broadcasts)
             {
-                // A sender is required, but recipient and message are not checked for null here,
-                // so a null To_Callsign or message throws in the tag loop.
+                // A sender is required; a missing recipient or message becomes "", as for vmails.
                 if (string.IsNullOrEmpty(broadcast.From_Callsign)) continue;
+                broadcast.To_Callsign ??= "";
+                broadcast.Broadcast_message ??= "";
                 int filterCounter = 0;
 
                 foreach (string tag in Tags.Brodcasts)
@@ -502,10 +503,9 @@ namespace VARAC_Bot
                 return $"{emojiLocation} PATH FINDER REQUEST: {callsign}";
 
             }
-            else if (message.StartsWith('~')) // Is a reply
+            else if (message.StartsWith('~') && message.Length >= 4) // Is a reply
             {
-                // Reply layout is ~SSBH..., where a message shorter than 4 characters throws out
-                // of Substring here before the try below.
+                // Reply layout is ~SSBH...; a shorter message is sent as it is.
                 string signalString = message.Substring(1, 2);
                 string band = message.Substring(3, 1);
                 string hours = message.Substring(4);

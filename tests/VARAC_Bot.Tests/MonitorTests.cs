@@ -62,13 +62,18 @@ namespace VARAC_Bot.Tests
                 "INSERT INTO broadcast(broadcast_time, from_callsign, to_callsign, broadcast_message, snr) VALUES" +
                 "('2026-01-01 10:00:00', 'K1ABC', 'ALL', 'Net at 20z', 2)," +
                 "('2026-01-01 10:00:05', 'K1ABC', 'ALL', '^W2XYZ', 2)," +
-                "('2026-01-01 10:00:10', 'W2XYZ', 'K1ABC', '~62D1', -3);", 3);
+                "('2026-01-01 10:00:10', 'W2XYZ', 'K1ABC', '~62D1', -3)," +
+                "('2026-01-01 10:00:15', 'W2XYZ', 'ALL', '~6', 1)," +
+                "('2026-01-01 10:00:20', 'N1XYZ', NULL, NULL, 1);", 5);
 
             Assert.Equal(new[]
             {
                 "\U0001F4E3 New Broadcast from K1ABC to ALL with SNR 2dB:\n\nNet at 20z",
                 "\U0001F4E3 New Broadcast from K1ABC to ALL with SNR 2dB:\n\n\u2197 PATH FINDER REQUEST: W2XYZ",
                 "\U0001F4E3 New Broadcast from W2XYZ to K1ABC with SNR -3dB:\n\n\u2197 PATH FINDER REPLY: Heard on 40m at 12dB about 1 hour ago",
+                // Too short for a reply's fields, so it goes out as written.
+                "\U0001F4E3 New Broadcast from W2XYZ to ALL with SNR 1dB:\n\n~6",
+                "\U0001F4E3 New Broadcast from N1XYZ to  with SNR 1dB:",
             }, messages);
         }
 
