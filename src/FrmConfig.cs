@@ -104,7 +104,7 @@ namespace VARAC_Bot
                 return;
             }
 
-            var frm = new FrmTelegram();
+            using var frm = new FrmTelegram();
             frm.BotToken = textBoxBotToken.Text;
             frm.PinCode = Utils.GeneratePIN();
             frm.ShowDialog();

@@ -184,6 +184,7 @@ namespace VARAC_Bot
             catch (Exception ex)
             {
                 Utils.Log("ValidateCQ", ex.Message);
+                varacDatabase.Dispose();
             }
 
             if (cqframes.Count == 0)
@@ -304,6 +305,7 @@ namespace VARAC_Bot
             catch (Exception ex)
             {
                 Utils.Log("ValidateBeacon", ex.Message);
+                varacDatabase.Dispose();
             }
 
 

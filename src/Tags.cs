@@ -18,7 +18,7 @@ namespace VARAC_Bot
             string filePath = Path.Combine(Utils.Config["VaracPath"], "VarAC_alert_tags.conf");
 
             // The sets are cleared before reading, so a missing or unreadable file leaves them all
-            // empty. With the tag filter on, every item is then dropped.
+            // empty, and the failure is logged. With the tag filter on, every item is then dropped.
             Beacons.Clear();
             Cqs.Clear();
             Brodcasts.Clear();
@@ -36,15 +36,16 @@ namespace VARAC_Bot
 
                 reader.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Utils.Log("Tags.ReadConfig", ex.Message);
             }
 
         }
 
         /// <summary>
         /// Expects a comma-separated line with the tag in field 0 and four '|' flags in field 4. A
-        /// line with fewer than five fields throws, and that throw ends the whole read.
+        /// line with fewer than five fields is skipped.
         /// </summary>
         private static void ParseLine(string? line)
         {
@@ -55,6 +56,8 @@ namespace VARAC_Bot
             }
 
             var split = line.Split(',');
+
+            if (split.Length < 5) return;
 
             if (IsBeacon(split[4]))
             {
