@@ -423,7 +423,7 @@ namespace VARAC_Bot
                 broadcast.Broadcast_message ??= "";
                 int filterCounter = 0;
 
-                foreach (string tag in Tags.Brodcasts)
+                foreach (string tag in Tags.Broadcasts)
                 {
                     if (broadcast.From_Callsign.ToUpper().Contains(tag.ToUpper())) filterCounter++; //Broadcast need this filter for undefined callsigns
                     if (broadcast.To_Callsign.ToUpper().Contains(tag.ToUpper())) filterCounter++;

@@ -9,7 +9,7 @@ namespace VARAC_Bot
         public static HashSet<string> Beacons = [];
         public static HashSet<string> Cqs = [];
 
-        public static HashSet<string> Brodcasts = [];
+        public static HashSet<string> Broadcasts = [];
 
         public static HashSet<string> Vmails = [];
 
@@ -21,7 +21,7 @@ namespace VARAC_Bot
             // empty, and the failure is logged. With the tag filter on, every item is then dropped.
             Beacons.Clear();
             Cqs.Clear();
-            Brodcasts.Clear();
+            Broadcasts.Clear();
             Vmails.Clear();
 
             try
@@ -71,7 +71,7 @@ namespace VARAC_Bot
 
             if (IsBroadcast(split[4]))
             {
-                Brodcasts.Add(split[0]);
+                Broadcasts.Add(split[0]);
             }
 
             if (IsVmail(split[4]))
