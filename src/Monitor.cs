@@ -21,17 +21,17 @@ namespace VARAC_Bot
 
             // Only the database file name is matched, so changes to other files in the same folder
             // do not trigger a scan.
-            FileSystemWatcher _database_watcher = new()
+            FileSystemWatcher databaseWatcher = new()
             {
                 Path = mainDir,
                 Filter = "VarAC.db",
 
             };
-            _database_watcher.Changed += OnChanged;
-            _database_watcher.Error += OnError;
-            _database_watcher.Disposed += OnDispose;
-            _database_watcher.EnableRaisingEvents = true;
-            return _database_watcher;
+            databaseWatcher.Changed += OnChanged;
+            databaseWatcher.Error += OnError;
+            databaseWatcher.Disposed += OnDispose;
+            databaseWatcher.EnableRaisingEvents = true;
+            return databaseWatcher;
         }
 
         private static void OnDispose(object sender, EventArgs e)

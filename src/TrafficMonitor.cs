@@ -7,23 +7,23 @@ namespace VARAC_Bot
         /// <summary>
         /// Shared across change events; it controls which line a disconnect message reports.
         /// </summary>
-        static int counter=0 ;
+        static int disconnectCounter = 0;
         public static FileSystemWatcher CreateFileTracker()
         {
             string? mainDir = Utils.Config["VaracPath"];
 
-            FileSystemWatcher _database_watcher = new()
+            FileSystemWatcher trafficWatcher = new()
             {
                 Path = mainDir,
                 Filter = "VarAC_traffic.log",
 
             };
 
-            _database_watcher.Changed += OnChanged;
-            _database_watcher.Error += OnError;
-            _database_watcher.Disposed += OnDispose;
-            _database_watcher.EnableRaisingEvents = true;
-            return _database_watcher;
+            trafficWatcher.Changed += OnChanged;
+            trafficWatcher.Error += OnError;
+            trafficWatcher.Disposed += OnDispose;
+            trafficWatcher.EnableRaisingEvents = true;
+            return trafficWatcher;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace VARAC_Bot
 
             if (Utils.Config["ConnectionNotifications"].Equals("true"))
             {
-                ParseTraficLog();
+                ParseTrafficLog();
             }
 
         }
@@ -51,7 +51,7 @@ namespace VARAC_Bot
             Utils.Log("TrafficMonitor.OnError", e.GetException().Message);
         }
 
-        private static void ParseTraficLog()
+        private static void ParseTrafficLog()
         {
             string filePath = Path.Combine(Utils.Config["VaracPath"], "VarAC_traffic.log");
 
@@ -98,7 +98,7 @@ namespace VARAC_Bot
             if (firstLineSplit[1].StartsWith("CONNECTED TO"))
             {
                 Telegram.SendMessage(char.ConvertFromUtf32(0x1F50C) + " " + firstLineSplit[1]);
-                Utils.DisableBeaconMonitor(); // Do not feed back loop my own beaocons when connected
+                Utils.DisableBeaconMonitor(); // Do not feed back loop my own beacons when connected
             }
 
             if (firstLineSplit[1].StartsWith("DISCONNECTED FROM"))
@@ -108,8 +108,8 @@ namespace VARAC_Bot
                 // Alternates on each disconnect event, because the watcher may fire twice for one
                 // disconnect. Even counts send the disconnect line; odd counts send the line
                 // before it, or the disconnect line when that one is not a normal line.
-                Telegram.SendMessage(counter++ % 2 == 0 || secondLineSplit.Length != 2 ? emojiDisconnect + " " + firstLineSplit[1] : emojiNewConnect +" " + secondLineSplit[1]);
-                Utils.BeaconMonitor(); // Feed back loop again my own beaocons when disconnected
+                Telegram.SendMessage(disconnectCounter++ % 2 == 0 || secondLineSplit.Length != 2 ? emojiDisconnect + " " + firstLineSplit[1] : emojiNewConnect +" " + secondLineSplit[1]);
+                Utils.BeaconMonitor(); // Feed back loop again my own beacons when disconnected
             }
 
         }
