@@ -26,8 +26,8 @@ namespace VARAC_Bot
 
             try
             {
-                using FileStream str = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                using StreamReader reader = new(str);
+                using FileStream stream = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                using StreamReader reader = new(stream);
 
                 while (!reader.EndOfStream)
                 {
@@ -82,9 +82,9 @@ namespace VARAC_Bot
         }
 
 
-        private static bool IsBeacon(string config)
+        private static bool IsBeacon(string flags)
         {
-            string[] split = config.Split('|');
+            string[] split = flags.Split('|');
 
             if (split == null) return false;
 
@@ -94,9 +94,9 @@ namespace VARAC_Bot
             return split[0].Equals("1");
         }
 
-        private static bool IsCq(string config)
+        private static bool IsCq(string flags)
         {
-            string[] split = config.Split('|');
+            string[] split = flags.Split('|');
 
             if (split == null) return false;
 
@@ -105,9 +105,9 @@ namespace VARAC_Bot
             return split[1].Equals("1");
         }
 
-        private static bool IsBroadcast(string config)
+        private static bool IsBroadcast(string flags)
         {
-            string[] split = config.Split('|');
+            string[] split = flags.Split('|');
 
             if (split == null) return false;
 
@@ -116,9 +116,9 @@ namespace VARAC_Bot
             return split[2].Equals("1");
         }
 
-        private static bool IsVmail(string config)
+        private static bool IsVmail(string flags)
         {
-            string[] split = config.Split('|');
+            string[] split = flags.Split('|');
 
             if (split == null) return false;
 

@@ -58,8 +58,8 @@ namespace VARAC_Bot
             string secondLineText = "";
             string firstLineText = "";
 
-            using FileStream str = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            using StreamReader reader = new(str);
+            using FileStream stream = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using StreamReader reader = new(stream);
 
             // The whole file is read to keep the last two lines: firstLineText is the last line,
             // secondLineText the one before it.

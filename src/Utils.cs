@@ -194,8 +194,8 @@ namespace VARAC_Bot
             string filePath = Path.Combine(Config["VaracPath"], "VarAC.ini");
             if (!File.Exists(filePath)) return "";
 
-            using FileStream str = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            using StreamReader reader = new(str);
+            using FileStream stream = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using StreamReader reader = new(stream);
 
             string currentSection = "";
             while (!reader.EndOfStream)
