@@ -61,7 +61,7 @@ namespace VARAC_Bot
             Utils.Config.TryGetValue("BeaconNotifications", out var show_beacons);
             Utils.Config.TryGetValue("BroadcastNotifications", out var show_broadcasts);
             Utils.Config.TryGetValue("RelayNotifications", out var show_relays);
-            Utils.Config.TryGetValue("ConnectionNotifications", out var show_connecion);
+            Utils.Config.TryGetValue("ConnectionNotifications", out var show_connection);
             Utils.Config.TryGetValue("CqTagFilter", out var filter_cqs);
             Utils.Config.TryGetValue("BeaconTagFilter", out var filter_beacons);
             Utils.Config.TryGetValue("BroadcastTagFilter", out var filter_broadcasts);
@@ -71,7 +71,7 @@ namespace VARAC_Bot
             checkBoxBeacons.Checked = show_beacons == "true";
             checkBoxBroadcasts.Checked = show_broadcasts == "true";
             checkBoxRelays.Checked = show_relays == "true";
-            checkBoxConnection.Checked = show_connecion == "true";
+            checkBoxConnection.Checked = show_connection == "true";
             checkBoxCqTagFilter.Checked = filter_cqs == "true";
             checkBoxBeaconTagFilter.Checked = filter_beacons == "true";
             checkBoxBroadcastTagFilter.Checked = filter_broadcasts == "true";

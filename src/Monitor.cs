@@ -377,9 +377,9 @@ namespace VARAC_Bot
                 }
 
 
-                string emojiAntena = char.ConvertFromUtf32(0x1F4E1);
+                string emojiAntenna = char.ConvertFromUtf32(0x1F4E1);
 
-                Telegram.SendMessage($"{emojiAntena} Received new beacon from {cqframe.From_Callsign} with SNR {cqframe.Snr}dB {locator}{flags}");
+                Telegram.SendMessage($"{emojiAntenna} Received new beacon from {cqframe.From_Callsign} with SNR {cqframe.Snr}dB {locator}{flags}");
 
                 lastTime = cqframe.Cqframe_Time.GetValueOrDefault();
                 lastEvent.LastTime = lastTime; // Track changes on the bot database
@@ -551,16 +551,15 @@ namespace VARAC_Bot
                     "R" => "3cm",
                     "S" => "1.2m",
                     "T" => "8m",
-                    "Z" => "NA"
-                    ,
+                    "Z" => "NA",
                     _ => ""
                 };
 
 
-                 // Only exactly "1" takes the singular; "01" gives "hours".
-                 string str = hours == "1" ? "hour" : "hours";
+                // Only exactly "1" takes the singular; "01" gives "hours".
+                string hourWord = hours == "1" ? "hour" : "hours";
 
-                return $"{emojiLocation} PATH FINDER REPLY: Heard on {bandStr} at {signal}dB about {hours} {str} ago";
+                return $"{emojiLocation} PATH FINDER REPLY: Heard on {bandStr} at {signal}dB about {hours} {hourWord} ago";
             }
             else
             {

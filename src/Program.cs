@@ -36,7 +36,7 @@ namespace VARAC_Bot
 
             // Moves the watermarks up to the data already present, so old records are not sent as
             // new at startup.
-            Utils.UpdateLastEvents(); // Make sure all data is up-to-date. Do not notify lastest events already on the database
+            Utils.UpdateLastEvents(); // Make sure all data is up-to-date. Do not notify latest events already on the database
             Utils.Log("Main", "Last events updated");
 
             FileSystemWatcher databaseTracker = Monitor.CreateFileTracker();
