@@ -179,13 +179,12 @@ namespace VARAC_Bot
                 // A failed read is logged and treated as no new frames, so the watermark stays
                 // where it was and the frames are picked up on a later change.
                 cqframes = varacDatabase.VaracCqframes.Where(c => c.Cqframe_Time > lastTime.AddSeconds(1) && c.Cqframe_Type_Id.Equals(1)).ToList();
-                varacDatabase.Dispose();
             }
             catch (Exception ex)
             {
                 Utils.Log("ValidateCQ", ex.Message);
-                varacDatabase.Dispose();
             }
+            varacDatabase.Dispose();
 
             if (cqframes.Count == 0)
             {
@@ -300,13 +299,12 @@ namespace VARAC_Bot
             {
                 // A failed read is logged and counted as no new beacons.
                 cqframes = varacDatabase.VaracCqframes.Where(b => b.Cqframe_Time > lastTime.AddSeconds(1) && b.Cqframe_Type_Id.Equals(2)).ToList();
-                varacDatabase.Dispose();
             }
             catch (Exception ex)
             {
                 Utils.Log("ValidateBeacon", ex.Message);
-                varacDatabase.Dispose();
             }
+            varacDatabase.Dispose();
 
 
             if (cqframes.Count == 0)
